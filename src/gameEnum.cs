@@ -1,0 +1,4 @@
+// The PlayerPrefs keys.
+public class gameEnum {
+	public const string NoAds = "NoAds";
+}
