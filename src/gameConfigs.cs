@@ -197,7 +197,8 @@ public class gameConfigs : MonoBehaviour {
 	// events
 	void failedToReceiveAdEvent( string error )
 	{
-		AdmobReady = true;
+		AdmobReady = false;
+		this.Invoke("loadnextad",40);
 		Debug.Log( "failedToReceiveAdEvent: " + error );
 	}
 
@@ -398,7 +399,7 @@ public class gameConfigs : MonoBehaviour {
 			FlurryAndroid.logEvent("LevelFail " + (levelNo));
 
 			if (Analytics.Instance)
-				Analytics.gua.sendEventHit("pages", "LevelFail " + (1));
+				Analytics.gua.sendEventHit("pages", "LevelFail " + (levelNo));
 
 			if (menuImg) {
 				menuImg.SetActive (true);

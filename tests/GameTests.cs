@@ -91,7 +91,7 @@ public class GameTests {
 	public void J5_PagesRunTheirActionsAndShowOrHideThePromo()
 	{
 		Assert.Contains("displayInterstital", Play("page LevelFail 4"));
-		Assert.Contains("LevelFail 4\nAnalytics: pages LevelFail 1\nAndroid: com.example.passmsg.MainActivity.GPLUS(true)", output.ToString());
+		Assert.Contains("LevelFail 4\nAnalytics: pages LevelFail 4\nAndroid: com.example.passmsg.MainActivity.GPLUS(true)", output.ToString());
 		Assert.Equal(new Vector3(.8f, .55f, 20), Promo().transform.position);
 		Assert.Contains("Menu\nAnalytics: pages Menu\nAndroid: com.example.passmsg.MainActivity.GPLUS(f)", Play("page Menu"));
 		Assert.False(Promo().activeInHierarchy);
@@ -154,14 +154,13 @@ public class GameTests {
 	[Fact]
 	public void J10_AdCallbacks()
 	{
-		LoadXML.ADMOB_ID = "";
-		Play();
-		Assert.True(gameConfigs.AdmobReady);
 		Play("page InGame");
-		gameConfigs.AdmobReady = false;
+		Assert.True(gameConfigs.AdmobReady);
+		LoadXML.ADMOB_ID = "";
 		Assert.DoesNotContain("requestInterstital", Play("wait 39"));
 		Assert.Contains("requestInterstital", Play("wait 1"));
-		Assert.True(gameConfigs.AdmobReady);
+		Assert.False(gameConfigs.AdmobReady);
+		Assert.Contains("requestInterstital", Play("wait 40"));
 	}
 
 	[Fact]
