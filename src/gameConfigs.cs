@@ -338,10 +338,10 @@ public class gameConfigs : MonoBehaviour {
 			
 			print ("prirovex InGame request Add..");
 			
-			FlurryAndroid.logEvent ("InGame " + (1));
+			FlurryAndroid.logEvent ("InGame " + 1);
 
 			if (Analytics.Instance)
-				Analytics.gua.sendEventHit("pages", "InGame " + (1)); 
+				Analytics.gua.sendEventHit("pages", "InGame " + 1); 
 			
 			loadActions(LoadXML.INGAMEfs);
 			
@@ -362,10 +362,10 @@ public class gameConfigs : MonoBehaviour {
 			loadActions(LoadXML.LEVELCOMPLETEfs);
 			
 
-			FlurryAndroid.logEvent("LevelComplete " + (1));
+			FlurryAndroid.logEvent("LevelComplete " + 1);
 
 			if (Analytics.Instance)
-				Analytics.gua.sendEventHit("pages", "LevelComplete " + (1));
+				Analytics.gua.sendEventHit("pages", "LevelComplete " + 1);
 
 			// In the "new menu" scene the promo stays hidden. Elsewhere it is shown at viewport
 			// (0.8, 0.55).
@@ -396,10 +396,10 @@ public class gameConfigs : MonoBehaviour {
 
 			loadActions(LoadXML.LEVELFAILfs);
 
-			FlurryAndroid.logEvent("LevelFail " + (levelNo));
+			FlurryAndroid.logEvent("LevelFail " + levelNo);
 
 			if (Analytics.Instance)
-				Analytics.gua.sendEventHit("pages", "LevelFail " + (levelNo));
+				Analytics.gua.sendEventHit("pages", "LevelFail " + levelNo);
 
 			if (menuImg) {
 				menuImg.SetActive (true);
@@ -410,10 +410,10 @@ public class gameConfigs : MonoBehaviour {
 			
 		} else {
 			
-			FlurryAndroid.logEvent ("Action_" + (actionn) + "_" + (1));
+			FlurryAndroid.logEvent ("Action_" + actionn + "_" + 1);
 
 			if (Analytics.Instance)
-				Analytics.gua.sendEventHit ("Action ", (actionn)); 
+				Analytics.gua.sendEventHit ("Action ", actionn); 
 		}
 	}
 	
@@ -453,8 +453,7 @@ public class gameConfigs : MonoBehaviour {
 
 		Debug.Log("----- IEnumerator LoadImage----:imgg");
 		Debug.Log(LoadXML.imgPromoPath);
-		string link=LoadXML.imgPromoPath.ToString();
-		WWW www2 = new WWW (link);
+		WWW www2 = new WWW (LoadXML.imgPromoPath);
 		yield return www2;
 		if (www2.error == null) {
 
