@@ -5,7 +5,7 @@ using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
-// The jobs of ../shared/jobs.md, played as the example plays them; one class, so one at a time.
+// The game, played as the example plays it; one class, so one at a time.
 public class GameTests {
 
 	static GameTests()
@@ -47,14 +47,14 @@ public class GameTests {
 	static GameObject Promo() { return Engine.objects.Find(o => o.name == "New Game Object"); }
 
 	[Fact]
-	public void J1_FullScreen()
+	public void FullScreen()
 	{
 		Play();
 		Assert.Equal(new Rect(0, 0, 1280, 720), Engine.objects[0].guiTexture.pixelInset);
 	}
 
 	[Fact]
-	public void J2_StartWritesMissingPrefsAndStartsTheAds()
+	public void StartWritesMissingPrefsAndStartsTheAds()
 	{
 		PlayerPrefs.SetString("NoAds", "true");
 		string said = Play("scene garage 3");
@@ -67,7 +67,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J3_InstallReportedOnce()
+	public void InstallReportedOnce()
 	{
 		string said = Play();
 		Restart();
@@ -75,7 +75,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J4_ThePromoIsAHiddenSquareOrNone()
+	public void ThePromoIsAHiddenSquareOrNone()
 	{
 		Play();
 		Assert.False(Promo().activeInHierarchy);
@@ -88,7 +88,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J5_PagesRunTheirActionsAndShowOrHideThePromo()
+	public void PagesRunTheirActionsAndShowOrHideThePromo()
 	{
 		Assert.Contains("displayInterstital", Play("page LevelFail 4"));
 		Assert.Contains("LevelFail 4\nAnalytics: pages LevelFail 4\nAndroid: com.example.passmsg.MainActivity.GPLUS(true)", output.ToString());
@@ -102,7 +102,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J5_OtherNamesAndOffAPhone()
+	public void OtherNamesAndOffAPhone()
 	{
 		Assert.Contains("logEvent Action_Shop_1\nAnalytics: Action  Shop", Play("page Shop"));
 		Restart();
@@ -113,7 +113,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J6_TimerAndNoAdsThenChartboost()
+	public void TimerAndNoAdsThenChartboost()
 	{
 		LoadXML.AdmobMaxReq = 1;
 		string said = Play("page InGame", "page InGame", "wait 61", "page InGame", "wait 61", "page InGame");
@@ -125,7 +125,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J7_ChartboostAfterTheThirdMenu()
+	public void ChartboostAfterTheThirdMenu()
 	{
 		Assert.DoesNotContain("showInterstitial", Play("scene new menu", "scene new menu"));
 		Assert.Contains("showInterstitial splash-screen", Play("scene new menu"));
@@ -134,7 +134,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J8_RateButtonsResetBackClicked()
+	public void RateButtonsResetBackClicked()
 	{
 		Assert.Contains("askToRate " + gameConfigs.APP_ID, Play("page LevelComplete", "back"));
 		Assert.True(gameConfigs.backClicked);
@@ -145,14 +145,14 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J9_PromoSet()
+	public void PromoSet()
 	{
 		Play("page LevelFail");
 		Assert.Contains(Engine.objects, o => o.name == "PromoSet(Clone)");
 	}
 
 	[Fact]
-	public void J10_AdCallbacks()
+	public void AdCallbacks()
 	{
 		Play("page InGame");
 		Assert.True(gameConfigs.AdmobReady);
@@ -164,14 +164,14 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J11_BackKey()
+	public void BackKey()
 	{
 		Assert.Contains("showWebView(" + LoadXML.exitPage, Play("back"));
 		Assert.Contains("hideWebView", Play("moreGames", "back"));
 	}
 
 	[Fact]
-	public void J12_PromoTap()
+	public void PromoTap()
 	{
 		Assert.DoesNotContain("popupadclick", Play("tap 800 300"));
 		string said = Play("page LevelFail", "tap 100 100", "tap 1100 450");
@@ -184,7 +184,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J13_MenuAndGarageHideThePromo()
+	public void MenuAndGarageHideThePromo()
 	{
 		Assert.DoesNotContain("GPLUS(f)", Play("page LevelFail", "scene level 2"));
 		Assert.True(Promo().activeInHierarchy);
@@ -193,7 +193,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J14_StoreButtonsOpenOnce()
+	public void StoreButtonsOpenOnce()
 	{
 		string said = Play("rateUs", "rateUs", "buyPro", "buyPro", "promoUs", "promoUs"), store = "OpenURL market://details?id=" + gameConfigs.APP_ID;
 		Assert.Equal(2, Count(said, store));
@@ -203,20 +203,20 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void J15_MoreGames()
+	public void MoreGames()
 	{
 		Assert.Contains("showWebView(" + LoadXML.moreGamesPage, Play("moreGames"));
 	}
 
 	[Fact]
-	public void J16_FacebookLogin()
+	public void FacebookLogin()
 	{
 		Play("postOnFacebook");
 		Assert.True(gameConfigs.isLoggedinOnFacebook && gameConfigs.haspublishpermissions);
 	}
 
 	[Fact]
-	public void J17_CompletionHandler()
+	public void CompletionHandler()
 	{
 		gameConfigs.completionHandler("denied", "ignored");
 		gameConfigs.completionHandler(null, "posted");
